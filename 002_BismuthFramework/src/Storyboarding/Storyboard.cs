@@ -1,0 +1,9 @@
+namespace Bismuth.Framework.Storyboarding
+{
+    /// <summary>
+    /// Placeholder with no members.
+    /// </summary>
+    public class Storyboard
+    {
+    }
+}
