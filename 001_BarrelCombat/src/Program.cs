@@ -1,0 +1,10 @@
+namespace BarrelCombat
+{
+    public static class Program
+    {
+        public static void Main()
+        {
+            new BarrelCombatGame().Run();
+        }
+    }
+}

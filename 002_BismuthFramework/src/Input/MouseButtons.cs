@@ -1,0 +1,9 @@
+namespace Bismuth.Framework.Input
+{
+    public enum MouseButtons
+    {
+        Left,
+        Right,
+        Middle
+    }
+}

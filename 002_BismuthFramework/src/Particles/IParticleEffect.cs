@@ -1,0 +1,7 @@
+namespace Bismuth.Framework.Particles
+{
+    public interface IParticleEffect
+    {
+        void Spawn(ParticleEmitter emitter);
+    }
+}

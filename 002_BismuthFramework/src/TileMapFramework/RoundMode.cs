@@ -1,0 +1,8 @@
+namespace Bismuth.Framework.TileMapFramework
+{
+    public enum RoundMode
+    {
+        Floor,
+        Ceiling
+    }
+}
