@@ -8,6 +8,7 @@ namespace Bismuth.Framework
     public class SoundManager
     {
         private readonly AudioEngine _audioEngine;
+        // Held so that the wave bank stays loaded while its cues play.
         private readonly WaveBank _waveBank;
         private readonly SoundBank _soundBank;
 
