@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Reflection;
 using BarrelCombat;
 using BarrelCombat.Collision;
 using Bismuth.Framework;
@@ -148,6 +149,12 @@ namespace Tests
             primitiveBatch.Render();
 
             Assert.Equal("TriangleList 32 LineList 36 TriangleList 2", device.ToString());
+
+            // A split-screen viewport's corners map to the corners of clip space.
+            var splitScreen = new PrimitiveBatch(new GraphicsDevice { Viewport = new Viewport { X = 320, Y = 240, Width = 320, Height = 240 } }, 6);
+            var effect = (BasicEffect)typeof(PrimitiveBatch).GetField("_basicEffect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(splitScreen);
+            Assert.Equal(new Vector2(-1, 1), Vector2.Transform(new Vector2(320, 240), effect.Projection));
+            Assert.Equal(new Vector2(1, -1), Vector2.Transform(new Vector2(640, 480), effect.Projection));
         }
 
         [Fact]

@@ -43,8 +43,8 @@ namespace Bismuth.Framework
             // Bottom and top are swapped so Y grows downward, matching screen pixel coordinates.
             _basicEffect.Projection =
                 Matrix.CreateOrthographicOffCenter(graphicsDevice.Viewport.X,
-                                                   graphicsDevice.Viewport.Width,
-                                                   graphicsDevice.Viewport.Height,
+                                                   graphicsDevice.Viewport.X + graphicsDevice.Viewport.Width,
+                                                   graphicsDevice.Viewport.Y + graphicsDevice.Viewport.Height,
                                                    graphicsDevice.Viewport.Y,
                                                    0,
                                                    1);

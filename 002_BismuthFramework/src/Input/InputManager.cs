@@ -47,17 +47,22 @@ namespace Bismuth.Framework.Input
             T result;
             var file = new FileStream(filename, FileMode.OpenOrCreate);
 
-            if (file.Length == 0)
+            try
             {
-                result = new T();
+                if (file.Length == 0)
+                {
+                    result = new T();
+                }
+                else
+                {
+                    var serializer = new XmlSerializer(typeof(T));
+                    result = (T)serializer.Deserialize(XmlReader.Create(file));
+                }
             }
-            else
+            finally
             {
-                var serializer = new XmlSerializer(typeof(T));
-                result = (T)serializer.Deserialize(XmlReader.Create(file));
+                file.Close();
             }
-
-            file.Close();
 
             return result;
         }

@@ -193,7 +193,11 @@ namespace Bismuth.Framework.TileMapFramework
 
         public override bool Equals(object obj)
         {
-            // Throws when obj is not a TileVector or is null.
+            if (!(obj is TileVector))
+            {
+                return false;
+            }
+
             var tileVector = (TileVector)obj;
             return X == tileVector.X && Y == tileVector.Y;
         }
