@@ -23,8 +23,8 @@ namespace BarrelCombat.GameObjects
         public PlayerInput Input { get; set; }
         public NinjaRope NinjaRope { get; private set; }
         public BattleScene Scene { get; private set; }
-        public Texture2D Texture1 { get; set; }
-        public Texture2D Texture2 { get; set; }
+        public Texture2D HookedTexture { get; set; }
+        public Texture2D UnhookedTexture { get; set; }
         public Color Color { get; set; }
         public ParticleEmitter ParticleEmitter { get; set; }
         public float SpawnCounter { get; set; }
@@ -57,7 +57,7 @@ namespace BarrelCombat.GameObjects
         public void Update(GameTime gameTime)
         {
             float walkForce = 8;
-            float walkForce2 = 2;
+            float verticalWalkForce = 2;
 
             ParticleEmitter.Update(gameTime);
             ParticleEmitter.Position = Position;
@@ -102,7 +102,7 @@ namespace BarrelCombat.GameObjects
 
                     // X is clamped so the help image, drawn centred on X in the dead state, stays
                     // inside the viewport.
-                    float helpWidth = (HelpTexture.Width) * 0.5f;
+                    float helpWidth = HelpTexture.Width * 0.5f;
                     if (Position.X < helpWidth) { Position.X = helpWidth; }
                     if (Position.X >Scene.Game.GraphicsDevice.Viewport.Width - helpWidth) { Position.X = Scene.Game.GraphicsDevice.Viewport.Width - helpWidth; }
                 }
@@ -130,8 +130,8 @@ namespace BarrelCombat.GameObjects
 
             if (Input.Left.IsPressed) { ApplyForce(new Vector2(-walkForce, 0)); }
             if (Input.Right.IsPressed) { ApplyForce(new Vector2(walkForce, 0)); }
-            if (Input.Up.IsPressed) { ApplyForce(new Vector2(0, -walkForce2)); }
-            if (Input.Down.IsPressed) { ApplyForce(new Vector2(0, walkForce2)); }
+            if (Input.Up.IsPressed) { ApplyForce(new Vector2(0, -verticalWalkForce)); }
+            if (Input.Down.IsPressed) { ApplyForce(new Vector2(0, verticalWalkForce)); }
 
             if (Input.ShootNinjaRope.IsPressedOnce) {
                 if (NinjaRope.IsHooked) { NinjaRope.Unhook(); }
@@ -157,8 +157,8 @@ namespace BarrelCombat.GameObjects
                     NinjaRope.Draw(spriteBatch);
 
                     //Draw player
-                    if (NinjaRope.IsHooked) { Vector2 origin = new Vector2(Texture1.Width, Texture1.Height) * 0.5f; spriteBatch.Draw(Texture1, Position, null, Color.White, Rotation, origin, 1, SpriteEffects.None, 1); }
-                    else{ Vector2 origin = new Vector2(Texture2.Width, Texture2.Height) * 0.5f; spriteBatch.Draw(Texture2, Position, null, Color.White, Rotation, origin, 1, SpriteEffects.None, 1); } 
+                    if (NinjaRope.IsHooked) { Vector2 origin = new Vector2(HookedTexture.Width, HookedTexture.Height) * 0.5f; spriteBatch.Draw(HookedTexture, Position, null, Color.White, Rotation, origin, 1, SpriteEffects.None, 1); }
+                    else{ Vector2 origin = new Vector2(UnhookedTexture.Width, UnhookedTexture.Height) * 0.5f; spriteBatch.Draw(UnhookedTexture, Position, null, Color.White, Rotation, origin, 1, SpriteEffects.None, 1); } 
                 }
             }
             else

@@ -205,8 +205,8 @@ namespace BarrelCombat.Scenes
             kid.ParticleEmitter.ParticleEffect = BasicParticleEffect;
 
             kid.Color = color;
-            kid.Texture1 = Game.Content.Load<Texture2D>(string.Format("Textures/Kid{0}", playerIndex));
-            kid.Texture2 = Game.Content.Load<Texture2D>(string.Format("Textures/Kid{0}2", playerIndex));
+            kid.HookedTexture = Game.Content.Load<Texture2D>(string.Format("Textures/Kid{0}", playerIndex));
+            kid.UnhookedTexture = Game.Content.Load<Texture2D>(string.Format("Textures/Kid{0}2", playerIndex));
             kid.Input = xmlContent.Load<PlayerInput>("Input/PlayerInput", string.Format("Player{0}", playerIndex));
             
             kid.AddToScene(this);
