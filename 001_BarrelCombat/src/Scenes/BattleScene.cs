@@ -19,16 +19,15 @@ namespace BarrelCombat.Scenes
     {
         private Cue _cue;
         public Texture2D PixelTexture;
-        public BarrelCombat.Collision.CircleCollisionSpace BarrelCollisionSpace, KidCollisionSpace;
+        public CircleCollisionSpace BarrelCollisionSpace, KidCollisionSpace;
 
         public SceneInput Input { get; set; }
-        //Things
-        private BasicParticleEffect BasicParticleEffect;
-        private PointParticleEffect PointParticleEffect;
+        private BasicParticleEffect _basicParticleEffect;
+        private PointParticleEffect _pointParticleEffect;
 
         
         public BarrelCombatGame Game { get; private set; }
-        public BarrelCombat.Assets.Arena Arena { get; set; }
+        public Arena Arena { get; set; }
         public PhysicsSimulator PhysicsSimulator { get; private set; }
         public HookPointCollection HookPoints { get; private set; }
         public Kid Kid1 { get; set; }
@@ -37,7 +36,7 @@ namespace BarrelCombat.Scenes
         public Kid Kid4 { get; set; }
         public Texture2D Background { get; private set; }
         public ScoreBoard ScoreBoard { get; private set; }
-        private Texture2D[] Winner = new Texture2D[4];
+        private Texture2D[] _winnerTextures = new Texture2D[4];
         public List<Kid> Kids = new List<Kid>();
 
         
@@ -72,10 +71,10 @@ namespace BarrelCombat.Scenes
             ScoreBoard.Textures[2] = Game.Content.Load<Texture2D>("Textures/Po3");
             ScoreBoard.Textures[3] = Game.Content.Load<Texture2D>("Textures/Po4");
 
-            Winner[0] = Game.Content.Load<Texture2D>("Textures/Win1");
-            Winner[1] = Game.Content.Load<Texture2D>("Textures/Win2");
-            Winner[2] = Game.Content.Load<Texture2D>("Textures/Win3");
-            Winner[3] = Game.Content.Load<Texture2D>("Textures/Win4");
+            _winnerTextures[0] = Game.Content.Load<Texture2D>("Textures/Win1");
+            _winnerTextures[1] = Game.Content.Load<Texture2D>("Textures/Win2");
+            _winnerTextures[2] = Game.Content.Load<Texture2D>("Textures/Win3");
+            _winnerTextures[3] = Game.Content.Load<Texture2D>("Textures/Win4");
 
             //CollisionSpaces
             BarrelCollisionSpace = new CircleCollisionSpace();
@@ -89,7 +88,7 @@ namespace BarrelCombat.Scenes
             PhysicsSimulator = new PhysicsSimulator(new Vector2(0, 0.5f));
             PhysicsSimulator.LinkIterations = 20;
 
-            //HookPointManager
+            //HookPoints
             HookPoints = new HookPointCollection();
 
             //Background
@@ -102,12 +101,12 @@ namespace BarrelCombat.Scenes
             XmlContentManager xmlContent = new XmlContentManager(Game.Content, typeof(PlayerInput), typeof(ArenaAsset), typeof(BasicParticleEffectAsset), typeof(MenuInput), typeof(SceneInput));
             Arena = xmlContent.Load<Arena>("Arena", "Arena");
             Input = xmlContent.Load<SceneInput>("Input/Input", "SceneInput");
-            PointParticleEffect = new PointParticleEffect();
-            PointParticleEffect.Font = Game.Content.Load<SpriteFont>("Font");
+            _pointParticleEffect = new PointParticleEffect();
+            _pointParticleEffect.Font = Game.Content.Load<SpriteFont>("Font");
 
             //Particle Effect
-            BasicParticleEffect = xmlContent.Load<BasicParticleEffect>("ParticleEffects/ParticleEffects", "Basic");
-            BasicParticleEffect.Pool = _particlePool;
+            _basicParticleEffect = xmlContent.Load<BasicParticleEffect>("ParticleEffects/ParticleEffects", "Basic");
+            _basicParticleEffect.Pool = _particlePool;
 
             Arena.AddToScene(this);
             
@@ -193,7 +192,7 @@ namespace BarrelCombat.Scenes
                 if (barrel.HealthPoints <= 0) dammage += 500;
 
                 kid.Points += dammage;
-                PointParticleEffect.Spawn(kid.Position, dammage);
+                _pointParticleEffect.Spawn(kid.Position, dammage);
             }
         }
 
@@ -202,7 +201,7 @@ namespace BarrelCombat.Scenes
             Kid kid = new Kid(this);
             kid.IsEnabled = false;
 
-            kid.ParticleEmitter.ParticleEffect = BasicParticleEffect;
+            kid.ParticleEmitter.ParticleEffect = _basicParticleEffect;
 
             kid.Color = color;
             kid.HookedTexture = Game.Content.Load<Texture2D>(string.Format("Textures/Kid{0}", playerIndex));
@@ -240,8 +239,8 @@ namespace BarrelCombat.Scenes
                 Arena.Update(gameTime);
                 foreach (Kid kid in Kids)
                     kid.Update(gameTime);
-                BasicParticleEffect.Update(gameTime);
-                PointParticleEffect.Update(gameTime);
+                _basicParticleEffect.Update(gameTime);
+                _pointParticleEffect.Update(gameTime);
             }
         }
 
@@ -264,22 +263,22 @@ namespace BarrelCombat.Scenes
 
             Arena.Draw(gameTime, Game.SpriteBatch);
             
-            BasicParticleEffect.Draw(gameTime, Game.SpriteBatch);
+            _basicParticleEffect.Draw(gameTime, Game.SpriteBatch);
             
             foreach (Kid kid in Kids)
                 kid.Draw(Game.SpriteBatch);
 
-            PointParticleEffect.Draw(gameTime, Game.SpriteBatch);
+            _pointParticleEffect.Draw(gameTime, Game.SpriteBatch);
 
             if (_hasGameEnded)
             {
                 // A half-transparent black layer dims the frozen field behind the winner image.
                 Game.SpriteBatch.Draw(PixelTexture, new Rectangle(0, 0, 1280, 720), null, new Color(0, 0, 0, 0.5f), 0, Vector2.Zero, SpriteEffects.None, 1);
                 // The kid with the highest points wins, and its list index picks the matching Win
-                // texture. This relies on Kids and Winner sharing the order player 1 to 4. On a
-                // tie, the first kid in list order is chosen.
+                // texture. This relies on Kids and _winnerTextures sharing the order player 1 to 4.
+                // On a tie, the first kid in list order is chosen.
                 int kidIndex = Kids.IndexOf(Kids.OrderByDescending(k => k.Points).First());
-                Game.SpriteBatch.Draw(Winner[kidIndex], (new Vector2(Game.GraphicsDevice.Viewport.Width, Game.GraphicsDevice.Viewport.Height) - new Vector2(Winner[kidIndex].Width, Winner[kidIndex].Height)) * 0.5f, Color.White);
+                Game.SpriteBatch.Draw(_winnerTextures[kidIndex], (new Vector2(Game.GraphicsDevice.Viewport.Width, Game.GraphicsDevice.Viewport.Height) - new Vector2(_winnerTextures[kidIndex].Width, _winnerTextures[kidIndex].Height)) * 0.5f, Color.White);
             }
 
             ScoreBoard.Draw(Game.SpriteBatch);
