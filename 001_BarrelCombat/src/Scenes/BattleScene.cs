@@ -273,7 +273,7 @@ namespace BarrelCombat.Scenes
             if (_hasGameEnded)
             {
                 // A half-transparent black layer dims the frozen field behind the winner image.
-                Game.SpriteBatch.Draw(PixelTexture, new Rectangle(0, 0, 1280, 720), null, new Color(0, 0, 0, 0.5f), 0, Vector2.Zero, SpriteEffects.None, 1);
+                Game.SpriteBatch.Draw(PixelTexture, new Rectangle(0, 0, viewport.Width, viewport.Height), null, new Color(0, 0, 0, 0.5f), 0, Vector2.Zero, SpriteEffects.None, 1);
                 // The kid with the highest points wins, and its list index picks the matching Win
                 // texture. This relies on Kids and _winnerTextures sharing the order player 1 to 4.
                 // On a tie, the first kid in list order is chosen.
