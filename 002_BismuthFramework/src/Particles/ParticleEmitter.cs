@@ -18,9 +18,7 @@ namespace Bismuth.Framework.Particles
         {
             if (IsActive)
             {
-                var dt = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-
-                _timer += dt;
+                _timer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                 // Catches up: a long frame spawns several particles, and any leftover time carries
                 // over to the next frame. A SpawnRate of 0 or less never ends this loop.
                 while (_timer > SpawnRate)
