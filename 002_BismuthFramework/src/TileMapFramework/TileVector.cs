@@ -75,24 +75,24 @@ namespace Bismuth.Framework.TileMapFramework
         public static int RoundToTile(float value, int tileSize, RoundMode mode)
         {
             float v = value / tileSize;
-            int tl = (int)v;
+            int tile = (int)v;
 
-            if (v == tl)
+            if (v == tile)
             {
                 if (mode == default(RoundMode))
                 {
-                    tl = tl - 1;
+                    tile = tile - 1;
                 }
             }
             else
             {
                 if (value < 0)
                 {
-                    tl = tl - 1;
+                    tile = tile - 1;
                 }
             }
 
-            return tl;
+            return tile;
         }
 
         /// <summary>
